@@ -27,8 +27,8 @@ public static class Example
             string line = Console.ReadLine();
             Tick();
             if (line == null) break;
-            PlayerLoop.objects.FirstOrDefault(g => g.activeSelf && g.name == line.Trim() && g.GetComponent<Button>() != null)
-                ?.GetComponent<Button>().onClick();
+            PlayerLoop.objects.Where(g => g.activeSelf && g.name == line.Trim()).Select(g => g.GetComponent<Button>())
+                .FirstOrDefault(b => b != null)?.onClick();
         }
     }
 

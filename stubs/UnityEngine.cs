@@ -19,7 +19,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return PlayerLoop.objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return PlayerLoop.Active<T>().FirstOrDefault();
         }
     }
 
@@ -73,9 +73,14 @@ namespace UnityEngine
         public static bool running = true;
         internal static readonly List<(MonoBehaviour owner, IEnumerator body)> routines = new List<(MonoBehaviour, IEnumerator)>();
 
+        internal static IEnumerable<T> Active<T>()
+        {
+            return objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>();
+        }
+
         static List<MonoBehaviour> Scripts()
         {
-            return objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            return Active<MonoBehaviour>().ToList();
         }
 
         static void Call(MonoBehaviour script, string method)
