@@ -36,7 +36,7 @@ public class Gameplay : MonoBehaviour
 
     /// <summary>
     /// True while a round is resolving or the game is over; stops the timer and the timeout check
-    /// in Update.
+    /// in Update, and further moves.
     /// </summary>
     private bool boolEndRound;
     // Start is called before the first frame update
@@ -99,12 +99,12 @@ public class Gameplay : MonoBehaviour
 
         if(rng == 3){
         	Debug.Log("rock on scissors");
-            Lose();
+            Win();
         }
 
         if(rng == 2){
         	Debug.Log("rock on paper");
-            Win();
+            Lose();
         }
     }
 
@@ -117,12 +117,12 @@ public class Gameplay : MonoBehaviour
 
         if(rng == 3){
         	Debug.Log("paper on scissors");
-            Win();
+            Lose();
         }
 
         if(rng == 1){
         	Debug.Log("paper on rock");
-            Lose();
+            Win();
         }
     }
 
@@ -135,17 +135,20 @@ public class Gameplay : MonoBehaviour
 
         if(rng == 1){
         	Debug.Log("scissors on rock");
-            Win();
+            Lose();
         }
 
         if(rng == 2){
         	Debug.Log("scissors on paper");
-            Lose();
+            Win();
         }
     }
 
     // Win function
     void Win(){
+        if(boolEndRound){
+            return;
+        }
         Debug.Log("You Won");
         StartCoroutine(winCoRou());
     }
@@ -178,6 +181,9 @@ public class Gameplay : MonoBehaviour
 
    // Lose function
     void Lose(){
+        if(boolEndRound){
+            return;
+        }
         StartCoroutine(loseCoRou());
     }
 

@@ -9,8 +9,8 @@ using Object = UnityEngine.Object;
 
 public class Tests
 {
-    // Offsets from the enemy's hand (1 rock, 2 paper, 3 scissors), by Gameplay's rules as written.
-    const int Draw = 0, Lose = 1, Win = 2;
+    // Offsets from the enemy's hand (1 rock, 2 paper, 3 scissors): the next hand beats it.
+    const int Draw = 0, Win = 1, Lose = 2;
 
     Gameplay game;
 
@@ -33,7 +33,9 @@ public class Tests
         return heard.ToString();
     }
 
-    T Get<T>(string field) => (T)typeof(Gameplay).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game);
+    FieldInfo Field(string name) => typeof(Gameplay).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+
+    T Get<T>(string field) => (T)Field(field).GetValue(game);
 
     bool Shown(string field) => Get<GameObject>(field).activeSelf;
 
@@ -77,16 +79,22 @@ public class Tests
         Assert.Single(AudioManager.instance.sounds, s => s.source.isPlaying);
     }
 
-    [Fact]
-    public void WinScoresAndStartsAShorterRound()
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void WinScoresOnceAndStartsAShorterRound(int enemy)
     {
         Play();
+        Field("rng").SetValue(game, enemy);
         Assert.Contains("♪ WinSound", Heard(() => Move(Win)));
+        Move(Win);
+        Move(Lose);
         Assert.Equal("Score: 1", Get<Text>("scoreText").text);
         Example.Run(1.1);
         Assert.Equal(9.7f, Get<float>("maxTime"), 3);
         Assert.InRange(Get<float>("currTime"), 9.5f, 9.7f);
-        Assert.False(Shown("lose"));
+        Assert.False(Shown("lose") || Shown("RestartButton"));
     }
 
     [Theory]
@@ -97,10 +105,12 @@ public class Tests
         Play();
         Assert.Contains("♪ LoseSound", Heard(() => Move(move)));
         Assert.True(Shown("lose"));
+        Move(Win);
         Example.Run(0.9);
         Assert.False(Shown("RestartButton"));
         Example.Run(0.2);
-        Assert.True(Shown("RestartButton"));
+        Assert.True(Shown("RestartButton") && Shown("lose"));
+        Assert.Equal("Score: 0", Get<Text>("scoreText").text);
     }
 
     [Fact]
