@@ -47,7 +47,7 @@ public class Gameplay : MonoBehaviour
         currTime = maxTime;
 
         // rng = 1..3
-        rng = UnityEngine.Random.Range(1, 4);
+        rng = Random.Range(1, 4);
         UpdateTime();
 
         // update score
@@ -83,7 +83,7 @@ public class Gameplay : MonoBehaviour
         lose.gameObject.SetActive(false);
 
         // rng = 1..3
-        rng = UnityEngine.Random.Range(1, 4);
+        rng = Random.Range(1, 4);
 
         // Enemy moves
         UpdateEnemy();
@@ -244,7 +244,7 @@ public class Gameplay : MonoBehaviour
     {
         // Check if time is not 0
         if(currTime > 0 && (boolEndRound == false)) {
-            currTime -= UnityEngine.Time.deltaTime;
+            currTime -= Time.deltaTime;
             // Overwritten at once by UpdateTime with two decimals.
             timerText.text = currTime.ToString("f0");
 
