@@ -44,7 +44,7 @@ public class AudioManager : MonoBehaviour
     public void Play(string name){
 
         // Find sound by name
-        Sound s = Array.Find (sounds,Sound=>Sound.name == name);
+        Sound s = Array.Find (sounds,sound=>sound.name == name);
 
         // A name with no matching Sound only logs a warning; nothing plays.
         if (s == null){
